@@ -26,7 +26,7 @@ public class EffectMgr : SingleTon<EffectMgr> {
 		if(_DisabledHitEffect.Count == 0) {
 			
 			// 프리팹 가져오기
-			GameObject ObjEffect = SingleTon<ResourceMgr>.Instance.GetPrefab("Effect", "Hit");
+			GameObject ObjEffect = SingleTon<ResourceMgr>.Instance.GetPrefab("Effect", "Hit", 0);
 
 			// 부모셋팅
 			if(ObjEffect != null) {
@@ -73,7 +73,7 @@ public class EffectMgr : SingleTon<EffectMgr> {
 		if(_DisabledSkillEffect.Count == 0) {
 			
 			// 프리팹 가져오기
-			GameObject ObjEffect = SingleTon<ResourceMgr>.Instance.GetPrefab("Effect", "Skill");
+			GameObject ObjEffect = SingleTon<ResourceMgr>.Instance.GetPrefab("Effect", "Skill", 0);
 
 			// 부모셋팅
 			if(ObjEffect != null) {
@@ -116,7 +116,7 @@ public class EffectMgr : SingleTon<EffectMgr> {
 		if(_DisabledDamageEffect.Count == 0) {
 			
 			// 프리팹 가져오기
-			GameObject ObjEffect = SingleTon<ResourceMgr>.Instance.GetPrefab("Effect", "Damage");
+			GameObject ObjEffect = SingleTon<ResourceMgr>.Instance.GetPrefab("Effect", "Damage", 0);
 
 			// 부모셋팅
 			ObjEffect.transform.parent = transform;

@@ -9,7 +9,7 @@ public class OneButtonMgr : NormalPopup<OneButtonMgr>
 	public UILabel[] _Label;
 	System.Action _OnFinished;
 
-	public void Show(System.Action _OnFinished, int _Title, int _Info, int _Button)
+	public void Show(System.Action _OnFinished, int _Title, int _Info, int _Button = 0)
 	{
 		this._OnFinished = _OnFinished;
 		_Label[0].text = SingleTon<TableMgr>.Instance.GetLanguage(_Label[0], _Title);

@@ -35,12 +35,11 @@ public class PrefsMgr : SingleTon<PrefsMgr>
 		}
 		else
 		{
-			// FindIndex returns -1 when the device language is unsupported, and -1 is then stored
-			// as the language.
+			// An unsupported device language falls back to the first language of the list.
 			int _Num = SingleTon<SystemMgr>.Instance._LanguageList.FindIndex(delegate(SystemLanguage _Language){
 				return _Language == Application.systemLanguage;
 			});
-			SetLanguage(_Num);
+			SetLanguage(_Num < 0 ? 0 : _Num);
 		}
 
 		// Each setter also writes the value back to PlayerPrefs, so the defaults get persisted on

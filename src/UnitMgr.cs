@@ -44,7 +44,7 @@ public class UnitMgr : SingleTon<UnitMgr>
 	public bool CheckHeroIdle()
 	{
 		for(int i=0; i<_HeroList.Count; i++)
-			if(_HeroList[i].GetState() != UnitBase0.STATE.IDLE)
+			if(_HeroList[i].GetState() != Unit.NPCState.Idle)
 			{
 				return(false);
 			}

@@ -1,0 +1,75 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the host does (its scenes and prefabs), against the server stand-in started
+/// in-process on loopback, with PlayerPrefs in a file of the test's own, and steps its frames.
+/// </summary>
+static class Play
+{
+	public static readonly GameServer Server = StartServer();
+	public static readonly List<string> Output = new List<string>();
+	static readonly string _Prefs = Path.Combine(Path.GetTempPath(), "PlayerPrefs-tests.json");
+
+	static GameServer StartServer()
+	{
+		CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		// An unsupported device language: the first language of the list, Korean.
+		Environment.SetEnvironmentVariable("LANG", "C");
+		Engine.Printed += line => Output.Add(line);
+		GameServer server = new GameServer(Path.Combine(AppContext.BaseDirectory, "settings.json"));
+		server.Start();
+		return server;
+	}
+
+	// Starts from Ready; a new device has no saved login, so the title shows the login popup.
+	public static void Start(bool newDevice = true)
+	{
+		if(newDevice)
+		{
+			File.Delete(_Prefs);
+			SystemInfo.deviceUniqueIdentifier = Guid.NewGuid().ToString("N");
+		}
+		Engine.Reset();
+		AdColony.Ads.Reset();
+		Output.Clear();
+		PlayerPrefs.Path = _Prefs;
+		Scenes.Register();
+		SceneManager.LoadSceneAsync("Ready");
+		Until(() => Scene == "Title" && SingleTon<TableMgr>.Instance.GetLanguageCnt() > 0);
+	}
+
+	public static string Scene { get { return SceneManager.GetActiveScene().name; } }
+
+	public static void Until(Func<bool> done, float seconds = 60f)
+	{
+		Assert.True(Engine.RunUntil(done, seconds), "timed out; engine said:\n" + string.Join("\n", Output));
+	}
+
+	public static void Run(float seconds)
+	{
+		Engine.Run(seconds);
+	}
+
+	// A touch on an active object's button.
+	public static void Tap(string path, string method)
+	{
+		GameObject go = Scenes.Find(path);
+		Assert.True(go != null, "no active object " + path);
+		go.SendMessage(method);
+		Run(0.1f);
+	}
+
+	public static string Label(string path)
+	{
+		return Scenes.Find(path).GetComponent<UILabel>().text;
+	}
+}
