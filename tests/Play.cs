@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Net.Http;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -16,6 +17,7 @@ static class Play
 {
 	public static readonly GameServer Server = StartServer();
 	public static readonly List<string> Output = new List<string>();
+	static readonly HttpClient _Http = new HttpClient();
 	static readonly string _Prefs = Path.Combine(Path.GetTempPath(), "PlayerPrefs-tests.json");
 
 	static GameServer StartServer()
@@ -47,7 +49,40 @@ static class Play
 		Until(() => Scene == "Title" && SingleTon<TableMgr>.Instance.GetLanguageCnt() > 0);
 	}
 
+	// A new guest through the login popup, the prologue and the starter gacha, into the first episode.
+	public static void NewPlayer()
+	{
+		Start();
+		Tap("LoginMgr", "Click_Guest");
+		Until(() => Shown("PrologueMgr"));
+		Tap("PrologueMgr", "Click_Close");
+		Until(() => Scene == "Episode" && Shown("PublicUIMgr"));
+	}
+
 	public static string Scene { get { return SceneManager.GetActiveScene().name; } }
+	public static PlayerMgr Player { get { return SingleTon<PlayerMgr>.Instance; } }
+	public static GameServer.Player OnServer { get { return Server.GetPlayer(Player.GetIDX()); } }
+
+	// What another device sends: a post of the game's protocol straight to the server.
+	public static void Post(string page, string json)
+	{
+		FormUrlEncodedContent form = new FormUrlEncodedContent(new Dictionary<string, string> { { "Data", CryptUtil.AESEncryptString(json, Scenes.NetworkKey) } });
+		_Http.PostAsync(Server.Url + page + ".php", form).Result.EnsureSuccessStatusCode();
+	}
+
+	// A popup's UI is showing.
+	public static bool Shown(string popup)
+	{
+		return Scenes.Find(popup + "/Visible") != null;
+	}
+
+	// What the server holds in a row of one of the player's tables, or -1 without that row.
+	public static double Row(string table, string key, int index, string field)
+	{
+		GameServer.Player player = OnServer;
+		Dictionary<string, double> row = player == null ? null : player.Rows[table].Find(r => r[key] == index);
+		return row == null ? -1 : row[field];
+	}
 
 	public static void Until(Func<bool> done, float seconds = 60f)
 	{

@@ -36,6 +36,7 @@ public class GameServer
 		public string Key = "";
 		public int Version = 1;
 		public int Maintenance;
+		public double TimeOffset;	// seconds added to the server's clock (to try the client's clock check)
 		public List<int> Blocked = new List<int>();
 		public List<Coupon> Coupons = new List<Coupon>();
 		public Dictionary<string, List<GachaEntry>> Gacha = new Dictionary<string, List<GachaEntry>>();
@@ -430,9 +431,9 @@ public class GameServer
 		return _Field.EndsWith("Time") ? _V : (object)(long)Math.Floor(_V);
 	}
 
-	static double Now()
+	double Now()
 	{
-		return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0;
+		return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() / 1000.0 + Settings.TimeOffset;
 	}
 
 	static Dictionary<string, object> O(params object[] _KV)
