@@ -49,12 +49,18 @@ static class Play
 		Until(() => Scene == "Title" && SingleTon<TableMgr>.Instance.GetLanguageCnt() > 0);
 	}
 
-	// A new guest through the login popup, the prologue and the starter gacha, into the first episode.
-	public static void NewPlayer()
+	// A new guest logged in, on the title at the prologue: loaded, with no episode running.
+	public static void LoggedIn()
 	{
 		Start();
 		Tap("LoginMgr", "Click_Guest");
 		Until(() => Shown("PrologueMgr"));
+	}
+
+	// A new guest through the login popup, the prologue and the starter gacha, into the first episode.
+	public static void NewPlayer()
+	{
+		LoggedIn();
 		Tap("PrologueMgr", "Click_Close");
 		Until(() => Scene == "Episode" && Shown("PublicUIMgr"));
 	}
