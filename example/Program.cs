@@ -73,8 +73,11 @@ public static class Program
 			case "":
 				break;
 			case "tap":
-				Input.PressMouse(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
-				Find(words[1]).SendMessage(words[2]);
+				string error = Scenes.Tap(words[1], words[2]);
+				if(error != null)
+				{
+					Console.WriteLine(error);
+				}
 				break;
 			case "set":
 				GameObject target = Find(words[1]);

@@ -290,6 +290,28 @@ public static class Scenes
 		return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
 	}
 
+	// A touch on a button: sends the method to the object at path. A popup's buttons are under its
+	// "Visible", so a popup that is not showing cannot be touched. Returns why not, or null.
+	public static string Tap(string path, string method)
+	{
+		GameObject go = Find(path);
+		if(go == null)
+		{
+			return "no active object " + path;
+		}
+		foreach(MonoBehaviour behaviour in go.GetComponents<MonoBehaviour>())
+		{
+			System.Reflection.FieldInfo visible = behaviour.GetType().GetField("_Visible");
+			if(visible != null && !((GameObject[])visible.GetValue(behaviour))[0].activeSelf)
+			{
+				return path + " is not showing";
+			}
+		}
+		Input.PressMouse(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
+		go.SendMessage(method);
+		return null;
+	}
+
 	// "path: text" of every active, non-empty label under the object (or in the whole scene).
 	public static List<string> Labels(GameObject under)
 	{

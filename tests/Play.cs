@@ -103,9 +103,7 @@ static class Play
 	// A touch on an active object's button.
 	public static void Tap(string path, string method)
 	{
-		GameObject go = Scenes.Find(path);
-		Assert.True(go != null, "no active object " + path);
-		go.SendMessage(method);
+		Assert.Null(Scenes.Tap(path, method));
 		Run(0.1f);
 	}
 

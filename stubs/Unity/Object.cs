@@ -40,6 +40,7 @@ namespace UnityEngine
 		// Only prefabs from Resources.Load can be copied: their builder makes a fresh copy.
 		public static Object Instantiate(Object original)
 		{
+			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
 			GameObject prefab = original as GameObject;
 			if (prefab == null || prefab._Prefab == null) throw new NotSupportedException("Instantiate needs a prefab from Resources.Load");
 			GameObject copy = null;
@@ -106,6 +107,11 @@ namespace UnityEngine
 		{
 			foreach (Component c in _Components) if (type.IsInstanceOfType(c) && !c._Destroyed) return c;
 			return null;
+		}
+
+		public T[] GetComponents<T>()
+		{
+			return _Components.FindAll(c => c is T && !c._Destroyed).ConvertAll(c => (T)(object)c).ToArray();
 		}
 
 		public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -190,6 +196,7 @@ namespace UnityEngine
 
 		public T GetComponent<T>() { return _GameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return _GameObject.GetComponent(type); }
+		public T[] GetComponents<T>() { return _GameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return _GameObject.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return _GameObject.GetComponentsInChildren<T>(includeInactive); }
 		public void SendMessage(string methodName) { _GameObject.SendMessage(methodName); }
