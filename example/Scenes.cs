@@ -374,7 +374,10 @@ public static class Scenes
 		effect._Label = Label(go, "Label");
 		effect._TweenPosition = new TweenPosition[] { Tween<TweenPosition>(go, 0.8f, effect.TweenEnd), Tween<TweenPosition>(effect._Label.gameObject, 0.8f, null) };
 		effect._TweenPosition[1].to = new Vector3(0f, 0.5f, 0f);
-		effect._TweenRotation = Tween<TweenRotation>(effect._Label.gameObject, 0.8f, null);
+		// The wobble plays by itself; DamageEffect.Set only sets its range.
+		effect._TweenRotation = Tween<TweenRotation>(effect._Label.gameObject, 0.4f, null);
+		effect._TweenRotation.style = UITweener.Style.PingPong;
+		effect._TweenRotation.enabled = true;
 		return go;
 	}
 
