@@ -124,15 +124,12 @@ public class UIGrid : MonoBehaviour
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 
-	// Lays the active children out in cells, line after line, then shifts the block by the pivot.
+	// Lays the active children out in sibling order, line after line, then shifts the block by the pivot.
 	public void Reposition()
 	{
 		List<Transform> list = new List<Transform>();
 		for (int i = 0; i < transform.childCount; i++)
 			if (transform.GetChild(i).gameObject.activeSelf) list.Add(transform.GetChild(i));
-		if (sorting == Sorting.Alphabetic) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-		else if (sorting == Sorting.Horizontal) list.Sort((a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
-		else if (sorting == Sorting.Vertical) list.Sort((a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
 
 		int x = 0, y = 0, maxX = 0, maxY = 0;
 		foreach (Transform t in list)

@@ -1,5 +1,5 @@
-// Stand-in for MiniJSON (not MiniJSON): jsonEncode of dictionaries (Hashtable), lists, strings, numbers
-// and booleans, on System.Text.Json.
+// Stand-in for MiniJSON (not MiniJSON): jsonEncode of dictionaries (Hashtable) of strings and numbers,
+// on System.Text.Json.
 using System.Collections;
 using System.Collections.Generic;
 using System.Text.Json;
@@ -27,12 +27,6 @@ public static class MiniJSON
 			Dictionary<string, object> d = new Dictionary<string, object>();
 			foreach (DictionaryEntry e in map) d[e.Key.ToString()] = Plain(e.Value);
 			return d;
-		}
-		if (o is IEnumerable && !(o is string))
-		{
-			List<object> list = new List<object>();
-			foreach (object e in (IEnumerable)o) list.Add(Plain(e));
-			return list;
 		}
 		return o;
 	}

@@ -46,7 +46,6 @@ namespace UnityEngine
 	public class Animation : Behaviour
 	{
 		private readonly Dictionary<string, AnimationClip> _Clips = new Dictionary<string, AnimationClip>();
-		private string _Playing;
 
 		public void AddClip(AnimationClip clip, string newName)
 		{
@@ -60,9 +59,8 @@ namespace UnityEngine
 			return _Clips.TryGetValue(name, out clip) ? clip : null;
 		}
 
-		public void CrossFade(string animation) { _Playing = animation; }
-		public bool Play(string animation) { _Playing = animation; return _Clips.ContainsKey(animation); }
-		public bool IsPlaying(string name) { return _Playing == name; }
+		// Nothing is animated here.
+		public void CrossFade(string animation) { }
 	}
 
 	// Plays for `duration` seconds of game time, then is stopped.
@@ -80,7 +78,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public float volume = 1f;
-		public bool loop;
 		private bool _Playing;
 
 		public void Play() { _Playing = true; }
@@ -94,11 +91,7 @@ namespace UnityEngine
 	}
 
 	// No physics engine: trigger calls are not simulated.
-	public class Collider : Component
-	{
-		public bool enabled = true;
-		public bool isTrigger;
-	}
+	public class Collider : Component { }
 }
 
 namespace UnityEngine.AI
@@ -125,8 +118,6 @@ namespace UnityEngine.AI
 			_Moving = true;
 			return true;
 		}
-
-		public float remainingDistance { get { return _Set ? Vector3.Distance(transform.position, _Destination) : 0f; } }
 
 		private void Update()
 		{

@@ -4,7 +4,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Reflection;
 using UnityEngine.SceneManagement;
 
@@ -389,14 +388,12 @@ namespace UnityEngine
 		internal static float _Time, _Delta, _Unscaled, _FixedTime;
 		internal static bool _InFixed;
 		internal static int _Frame;
-		private static readonly Stopwatch _Clock = Stopwatch.StartNew();
 
 		public static float timeScale { get; set; } = 1f;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float time { get { return _InFixed ? _FixedTime : _Time; } }
 		public static float deltaTime { get { return _InFixed ? fixedDeltaTime : _Delta; } }
 		public static float unscaledDeltaTime { get { return _Unscaled; } }
-		public static float realtimeSinceStartup { get { return (float)_Clock.Elapsed.TotalSeconds; } }
 		public static int frameCount { get { return _Frame; } }
 
 		internal static void Reset()
@@ -408,7 +405,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32 }
+	public enum KeyCode { None = 0, Escape = 27 }
 	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
 	public struct Touch

@@ -8,15 +8,11 @@ namespace UnityEngine
 		public float x, y, z;
 
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0f) { }
 
 		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 one { get { return new Vector3(1f, 1f, 1f); } }
-		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
-		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 
 		public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
-		public Vector3 normalized { get { float m = magnitude; return m > 1E-05f ? this / m : zero; } }
 
 		public static float Distance(Vector3 a, Vector3 b) { return (a - b).magnitude; }
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) { t = Mathf.Clamp01(t); return LerpUnclamped(a, b, t); }
@@ -49,8 +45,6 @@ namespace UnityEngine
 
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
-		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
@@ -74,7 +68,6 @@ namespace UnityEngine
 	{
 		private Vector3 _Euler;
 
-		public static Quaternion identity { get { return new Quaternion(); } }
 		public static Quaternion Euler(Vector3 euler) { return new Quaternion { eulerAngles = euler }; }
 		public static Quaternion Euler(float x, float y, float z) { return Euler(new Vector3(x, y, z)); }
 
@@ -95,7 +88,6 @@ namespace UnityEngine
 		public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
 
 		public static bool operator ==(Color x, Color y) { return x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a; }
@@ -124,22 +116,17 @@ namespace UnityEngine
 		public static float Clamp01(float value) { return Clamp(value, 0f, 1f); }
 		public static int Abs(int value) { return Math.Abs(value); }
 		public static float Abs(float value) { return Math.Abs(value); }
-		public static float Min(float a, float b) { return a < b ? a : b; }
-		public static float Max(float a, float b) { return a > b ? a : b; }
 		public static float Lerp(float a, float b, float t) { return a + (b - a) * Clamp01(t); }
 		public static float Repeat(float t, float length) { return Clamp(t - (float)Math.Floor(t / length) * length, 0f, length); }
 	}
 
 	public static class Random
 	{
-		private static System.Random _Random = new System.Random();
-
-		public static void InitState(int seed) { _Random = new System.Random(seed); }
+		private static readonly System.Random _Random = new System.Random();
 
 		// The int form excludes its max, as Unity's does.
 		public static int Range(int min, int max) { return max <= min ? min : _Random.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)_Random.NextDouble() * (max - min); }
-		public static float value { get { return (float)_Random.NextDouble(); } }
 
 		public static Vector3 insideUnitSphere
 		{

@@ -259,7 +259,6 @@ namespace UnityEngine
 		}
 
 		public Quaternion localRotation { get { return _LocalRotation; } set { _LocalRotation = value; } }
-		public Quaternion rotation { get { return _LocalRotation; } set { _LocalRotation = value; } }
 		public Vector3 localEulerAngles { get { return _LocalRotation.eulerAngles; } set { _LocalRotation.eulerAngles = value; } }
 		public Vector3 eulerAngles { get { return _LocalRotation.eulerAngles; } set { _LocalRotation.eulerAngles = value; } }
 

@@ -13,7 +13,7 @@ using UnityEngine.SocialPlatforms;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 	public enum SystemLanguage { English = 10, Korean = 23, Unknown = 43 }
 
 	public static class Application
@@ -52,7 +52,6 @@ namespace UnityEngine
 	public static class SleepTimeout
 	{
 		public const int NeverSleep = -1;
-		public const int SystemSetting = -2;
 	}
 
 	public static class SystemInfo
@@ -78,8 +77,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Engine.Print(message == null ? "Null" : message.ToString()); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 	}
 
 	public static class GUIUtility
@@ -132,7 +129,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static void SetInt(string key, int value) { Set(key, value); }
 		public static void SetFloat(string key, float value) { Set(key, value); }
-		public static void DeleteKey(string key) { _Prefs.Remove(key); Save(); }
 		public static void DeleteAll() { _Prefs.Clear(); Save(); }
 
 		public static void Save()
@@ -154,15 +150,9 @@ namespace UnityEngine
 		public override string ToString() { return text; }
 	}
 
-	public class Texture : Object
-	{
-		public int width, height;
-	}
+	public class Texture : Object { }
 
-	public class Texture2D : Texture
-	{
-		public Texture2D(int width, int height) { this.width = width; this.height = height; }
-	}
+	public class Texture2D : Texture { }
 
 	public class Shader : Object
 	{
@@ -189,7 +179,7 @@ namespace UnityEngine
 			if (_Prefabs.TryGetValue(path, out prefab)) return prefab;
 			string file = System.IO.Path.Combine(Root, path + ".txt");
 			if (File.Exists(file)) return new TextAsset(File.ReadAllText(file)) { name = path };
-			if (path.StartsWith("Textures/")) return new Texture2D(2, 2) { name = path };
+			if (path.StartsWith("Textures/")) return new Texture2D { name = path };
 			return null;
 		}
 	}
@@ -284,7 +274,6 @@ namespace UnityEngine.SocialPlatforms
 
 namespace UnityEngine.Events
 {
-	public delegate void UnityAction();
 	public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
 }
 
