@@ -756,11 +756,11 @@ public class TableMgr : SingleTon<TableMgr>
 
 	/// <summary>
 	/// The player's level is used directly as the row position, so level 5 reads the sixth data
-	/// row. The table needs a row for every reachable level.
+	/// row. The top level, one past the last row, reads the last row.
 	/// </summary>
 	public int GetEXP()
 	{
-		return _EXPTable[ SingleTon<PlayerMgr>.Instance.GetLV()]._EXP;
+		return _EXPTable[ Mathf.Clamp(SingleTon<PlayerMgr>.Instance.GetLV(), 0, _EXPTable.Count - 1)]._EXP;
 	}
 	
 	//------------------------------------------------------------------------------

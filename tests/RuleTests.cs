@@ -91,6 +91,8 @@ public class RuleTests
 		player.SetLV(Tables.GetEXPCnt());
 		player.ADDEXP(5);
 		Assert.Equal(89, player.GetEXP());
+		// The top level, one past the last row, reads the last row.
+		Assert.Equal(512, Tables.GetEXP());
 	}
 
 	[Fact]
