@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.SceneManagement;
@@ -180,6 +181,7 @@ public static class Scenes
 				row._Label = Labels(row.gameObject, 6);
 				row._Texture = Textures(row.gameObject, 2);
 				row._Obj = Array(2, i => Child(row.gameObject, "Obj" + i));
+				Button(row._Obj[0], "Buy", "Click_Buy");
 				row._ProgressBar = Add<UIProgressBar>(row.gameObject, "Progress");
 			}),
 			Scroll<HeroItem>(ui.gameObject, "HeroScroll", row =>
@@ -234,7 +236,7 @@ public static class Scenes
 		EpisodeUIMgr ui = Manager<EpisodeUIMgr>(null);
 		ui._Label = Labels(ui.gameObject, 9);
 		ui._ProgressBarEXP = Add<UIProgressBar>(ui.gameObject, "EXP");
-		ui._ObjRebirth = Child(ui.gameObject, "Rebirth");
+		ui._ObjRebirth = Button(ui.gameObject, "Rebirth", "Click_Rebirth");
 		Label(ui._ObjRebirth, "Label").text = "Rebirth";
 		ui._StageStart = Tween<TweenAlpha>(Add<UILabel>(ui.gameObject, "StageStart").gameObject, 1f, null);
 		ui._StageStart.from = 0f;
@@ -242,7 +244,9 @@ public static class Scenes
 		ui._Blind = Tween<TweenAlpha>(Add<UISprite>(ui.gameObject, "Blind").gameObject, 1f, null);
 		ui._Blind.from = 1f;
 		ui._Blind.to = 0f;
-		ui._SpriteCool = Add<UISprite>(ui.gameObject, "Cool");
+		// The cool sprite covers the skill button while it shows.
+		ui._SpriteCool = Add<UISprite>(Button(ui.gameObject, "Skill", "Click_Skill"), "Cool");
+		ui._SpriteCool.gameObject.AddComponent<BoxCollider>();
 		ui._BtnHero = Array(4, i =>
 		{
 			BtnHero button = Add<BtnHero>(ui.gameObject, "BtnHero" + i);
@@ -280,6 +284,13 @@ public static class Scenes
 	// An active object by path: the first name anywhere, the rest below it.
 	public static GameObject Find(string path)
 	{
+		GameObject go = FindAny(path);
+		return go != null && go.activeInHierarchy ? go : null;
+	}
+
+	// The object at path, showing or not, below an active first name.
+	static GameObject FindAny(string path)
+	{
 		int slash = path.IndexOf('/');
 		GameObject go = GameObject.Find(slash < 0 ? path : path.Substring(0, slash));
 		if(go == null || slash < 0)
@@ -287,29 +298,76 @@ public static class Scenes
 			return go;
 		}
 		Transform t = go.transform.Find(path.Substring(slash + 1));
-		return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
+		return t != null ? t.gameObject : null;
 	}
 
-	// A touch on a button: sends the method to the object at path. A popup's buttons are under its
-	// "Visible", so a popup that is not showing cannot be touched. Returns why not, or null.
+	// A touch on the object at path. It reaches only an object that shows and that no cover (an
+	// active child of its own with a collider) hides; the method goes to the first object up the
+	// path that has it, as a button's onClick reaches its row or manager. A method with a button of
+	// its own is touched there; a popup's buttons are under its "Visible", so a popup that is not
+	// showing cannot be touched. Returns why not, or null.
 	public static string Tap(string path, string method)
 	{
-		GameObject go = Find(path);
+		GameObject go = FindAny(path);
 		if(go == null)
 		{
-			return "no active object " + path;
+			return "no object " + path;
 		}
-		foreach(MonoBehaviour behaviour in go.GetComponents<MonoBehaviour>())
+		if(!go.activeInHierarchy)
 		{
-			System.Reflection.FieldInfo visible = behaviour.GetType().GetField("_Visible");
+			return path + " is not showing";
+		}
+		foreach(Transform child in go.transform)
+		{
+			if(child.gameObject.activeSelf && child.GetComponent<Collider>() != null)
+			{
+				return path + " is under its cover";
+			}
+		}
+		bool pressed = false;
+		Transform handler = go.transform;
+		for(; handler != null && !Handles(handler.gameObject, method); handler = handler.parent)
+		{
+			TouchButton button = handler.GetComponent<TouchButton>();
+			pressed |= button != null && button._Method == method;
+		}
+		if(handler == null)
+		{
+			return "no " + method + " up " + path;
+		}
+		foreach(TouchButton button in handler.GetComponentsInChildren<TouchButton>(true))
+		{
+			if(button._Method == method && !pressed)
+			{
+				return method + " is touched at " + Path(button.transform);
+			}
+		}
+		foreach(MonoBehaviour behaviour in handler.GetComponents<MonoBehaviour>())
+		{
+			FieldInfo visible = behaviour.GetType().GetField("_Visible");
 			if(visible != null && !((GameObject[])visible.GetValue(behaviour))[0].activeSelf)
 			{
 				return path + " is not showing";
 			}
 		}
 		Input.PressMouse(new Vector3(Screen.width / 2f, Screen.height / 2f, 0f));
-		go.SendMessage(method);
+		handler.gameObject.SendMessage(method);
 		return null;
+	}
+
+	static bool Handles(GameObject go, string method)
+	{
+		foreach(MonoBehaviour behaviour in go.GetComponents<MonoBehaviour>())
+		{
+			for(Type type = behaviour.GetType(); type != null; type = type.BaseType)
+			{
+				if(type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null)
+				{
+					return true;
+				}
+			}
+		}
+		return false;
 	}
 
 	// "path: text" of every active, non-empty label under the object (or in the whole scene).
@@ -413,6 +471,14 @@ public static class Scenes
 		return array;
 	}
 
+	// A button of its own for a method of its row or manager.
+	static GameObject Button(GameObject parent, string name, string method)
+	{
+		GameObject go = Child(parent, name);
+		go.AddComponent<TouchButton>()._Method = method;
+		return go;
+	}
+
 	static UILabel Label(GameObject parent, string name)
 	{
 		return Add<UILabel>(parent, name);
@@ -477,4 +543,10 @@ public static class Scenes
 		go.SetActive(false);
 		return scroll;
 	}
+}
+
+// What a button's onClick names: a touch on its method reaches the handler only through it.
+public class TouchButton : MonoBehaviour
+{
+	public string _Method;
 }

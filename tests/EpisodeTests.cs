@@ -1,3 +1,4 @@
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -48,16 +49,20 @@ public class EpisodeTests
 	public void SkillAndHeroButton()
 	{
 		Play.NewPlayer();
-		double cool = Play.Player.GetCoolTime();
-		Play.Tap("EpisodeUIMgr", "Click_Skill");
-		Assert.Equal(cool, Play.Player.GetCoolTime());
+		// The login starts the cooldown; its cover keeps the touch off the button.
+		Assert.Equal("EpisodeUIMgr/Skill is under its cover", Scenes.Tap("EpisodeUIMgr/Skill", "Click_Skill"));
+		// Its 20 s have run out.
+		typeof(PlayerMgr).GetField("_CoolTime", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(Play.Player, 0d);
+		Play.Run(0.1f);
+		Play.Tap("EpisodeUIMgr/Skill", "Click_Skill");
+		Assert.Equal(0d, Play.Player.GetCoolTime());
 		Assert.Null(Scenes.Find("EffectMgr/SkillEffect0(Clone)"));
 
 		Play.Until(() => Episode.GetState() == EpisodeMgr.GameState.Battle);
-		Play.Tap("EpisodeUIMgr", "Click_Skill");
-		Assert.True(Play.Player.GetCoolTime() > cool);
+		Play.Tap("EpisodeUIMgr/Skill", "Click_Skill");
+		Assert.True(Play.Player.GetCoolTime() > 0d);
 		Assert.NotNull(Scenes.Find("EffectMgr/SkillEffect0(Clone)"));
-		Assert.NotNull(Scenes.Find("EpisodeUIMgr/Cool"));
+		Assert.Equal("EpisodeUIMgr/Skill is under its cover", Scenes.Tap("EpisodeUIMgr/Skill", "Click_Skill"));
 		// Three hits of level x 10 on each enemy (the slimes have no defence).
 		Play.Run(0.6f);
 		Assert.Contains(Scenes.Labels(Scenes.Find("EffectMgr")), line => line.EndsWith("Label: 10"));

@@ -174,11 +174,10 @@ public class MenuTests
 		Play.NewPlayer();
 		Play.Player.SetEpisode(48);
 		Play.Run(0.1f);
-		Assert.Null(Scenes.Find("EpisodeUIMgr/Rebirth"));
+		Assert.Equal("EpisodeUIMgr/Rebirth is not showing", Scenes.Tap("EpisodeUIMgr/Rebirth", "Click_Rebirth"));
 		Play.Player.SetEpisode(1);
 		Play.Run(0.1f);
-		Assert.NotNull(Scenes.Find("EpisodeUIMgr/Rebirth"));
-		Play.Tap("EpisodeUIMgr", "Click_Rebirth");
+		Play.Tap("EpisodeUIMgr/Rebirth", "Click_Rebirth");
 		Assert.Equal(string.Format(Tables.GetLanguage(null, 370), 51, 0), Play.Label("RebirthMgr/Visible/Label1"));
 		Play.Tap("RebirthMgr", "Click_Rebirth");
 		Play.Until(() => Play.Scene == "Episode" && Play.Player.GetEpisode(true) == 1 && Play.Shown("PublicUIMgr"));
@@ -186,7 +185,7 @@ public class MenuTests
 
 		Play.Player.SetEpisode(149);
 		Play.Run(0.1f);
-		Play.Tap("EpisodeUIMgr", "Click_Rebirth");
+		Play.Tap("EpisodeUIMgr/Rebirth", "Click_Rebirth");
 		Play.Tap("RebirthMgr", "Click_AD");
 		Play.Until(() => Play.Scene == "Episode" && Play.Player.GetEpisode(true) == 1 && Play.Shown("PublicUIMgr"));
 		Assert.Equal(51 + 151 + 15, Play.Player.GetRebirth());

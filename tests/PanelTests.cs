@@ -11,14 +11,16 @@ public class PanelTests
 	{
 		Play.NewPlayer();
 		Play.Player.SetItem(1, 10);
-		Play.Tap("PublicUIMgr/QuestScroll/Grid/0", "Click_Buy");
+		// A locked row hides its buy button: the Unlock header buys the first level.
+		Assert.Equal("PublicUIMgr/QuestScroll/Grid/0/Obj0/Buy is not showing", Scenes.Tap("PublicUIMgr/QuestScroll/Grid/0/Obj0/Buy", "Click_Buy"));
+		Play.Tap("PublicUIMgr", "Click_QuestUP");
 		Assert.Equal(1, Play.Player.GetQuestLV(0));
 		Assert.Equal(7, Play.Player.GetItem(1));
-		Play.Tap("PublicUIMgr/QuestScroll/Grid/0", "Click_Buy");
+		Play.Tap("PublicUIMgr/QuestScroll/Grid/0/Obj0/Buy", "Click_Buy");
 		Assert.Equal(2, Play.Player.GetQuestLV(0));
 		Assert.Equal(3, Play.Player.GetItem(1));
 		Assert.Equal("Lv 2", Play.Label("PublicUIMgr/QuestScroll/Grid/0/Label1"));
-		Play.Tap("PublicUIMgr/QuestScroll/Grid/0", "Click_Buy");
+		Play.Tap("PublicUIMgr/QuestScroll/Grid/0/Obj0/Buy", "Click_Buy");
 		Assert.Equal(2, Play.Player.GetQuestLV(0));
 
 		Play.Tap("PublicUIMgr", "Click_QuestUP");

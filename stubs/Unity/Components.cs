@@ -92,6 +92,7 @@ namespace UnityEngine
 
 	// No physics engine: trigger calls are not simulated.
 	public class Collider : Component { }
+	public class BoxCollider : Collider { }
 }
 
 namespace UnityEngine.AI
