@@ -355,16 +355,14 @@ public static class Scenes
 		return null;
 	}
 
+	// Whether SendMessage would reach the method on the object.
 	static bool Handles(GameObject go, string method)
 	{
 		foreach(MonoBehaviour behaviour in go.GetComponents<MonoBehaviour>())
 		{
-			for(Type type = behaviour.GetType(); type != null; type = type.BaseType)
+			if(Engine.FindMethod(behaviour.GetType(), method, 0) != null)
 			{
-				if(type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null)
-				{
-					return true;
-				}
+				return true;
 			}
 		}
 		return false;

@@ -320,7 +320,7 @@ namespace UnityEngine
 
 		// ---- calling methods by name (private ones too, the most derived first) ----
 
-		internal static MethodInfo FindMethod(Type type, string name, int argc)
+		public static MethodInfo FindMethod(Type type, string name, int argc)
 		{
 			string key = type.FullName + ":" + name + ":" + argc;
 			MethodInfo found;
