@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using UnityEngine.SceneManagement;
 using System.Collections;
 using System.Collections.Generic; //List
+using System.Globalization;
 
 using SimpleJSON;
 public class NetworkMgr : SingleTon<NetworkMgr> {
@@ -57,10 +58,15 @@ public class NetworkMgr : SingleTon<NetworkMgr> {
 			// 오나 확인
 			if(www.error == null) {
 				// 오류 확인
-				JSONNode _Check = JSON.Parse(CryptUtil.AESDecryptString(www.text, _Key));
+				try {
+					JSONNode _Check = JSON.Parse(CryptUtil.AESDecryptString(www.text, _Key));
 
-				if(_Check["Check"] != null && Check(_Check["Check"]) && _Data._OnFinished != null) {
-					_Data._OnFinished(_Check["Data"]);
+					if(_Check["Check"] != null && Check(_Check["Check"]) && _Data._OnFinished != null) {
+						_Data._OnFinished(_Check["Data"]);
+					}
+				} catch(System.Exception _E) {
+					// An answer that cannot be read, or a receiver that fails on it, does not stop the queue
+					print(_E);
 				}
 
 				RemoveDataList(_Data);
@@ -585,7 +591,7 @@ public class NetworkMgr : SingleTon<NetworkMgr> {
 	// 수신
 	void TimeReceive(JSONNode _Data) {
 		// 시간 체크
-		if(_Data != null && Mathf.Abs((int)(double.Parse(_Data["Time"]) - SingleTon<SystemMgr>.Instance.GetTimestamp())) > 30) {
+		if(_Data != null && Mathf.Abs((int)(double.Parse(_Data["Time"], CultureInfo.InvariantCulture) - SingleTon<SystemMgr>.Instance.GetTimestamp())) > 30) {
 			StopPost();
 
 			SingleTon<OneButtonMgr>.Instance.Show(SingleTon<SystemMgr>.Instance.Quit, 2, 7);
@@ -604,7 +610,7 @@ public class NetworkMgr : SingleTon<NetworkMgr> {
 
 		SingleTon<PlayerMgr>.Instance.SetEpisode(int.Parse(_Data["Player"][0]["P_Episode"]), false);
 
-		SingleTon<PlayerMgr>.Instance.SetSpeed(int.Parse(_Data["Player"][0]["P_Speed"]), double.Parse(_Data["Player"][0]["P_SpeedTime"]), false);
+		SingleTon<PlayerMgr>.Instance.SetSpeed(int.Parse(_Data["Player"][0]["P_Speed"]), double.Parse(_Data["Player"][0]["P_SpeedTime"], CultureInfo.InvariantCulture), false);
 
 		SingleTon<PlayerMgr>.Instance.SetRebirth(int.Parse(_Data["Player"][0]["P_Rebirth"]));
 
@@ -620,7 +626,7 @@ public class NetworkMgr : SingleTon<NetworkMgr> {
 
 		// 충전 아이템
 		for(int i=0; i<_Data["ChargeItem"].Count; ++i) {
-			SingleTon<PlayerMgr>.Instance.SetChargeItem(int.Parse(_Data["ChargeItem"][i]["CI_IDX"]), int.Parse(_Data["ChargeItem"][i]["CI_Value"]), double.Parse(_Data["ChargeItem"][i]["CI_Time"]));
+			SingleTon<PlayerMgr>.Instance.SetChargeItem(int.Parse(_Data["ChargeItem"][i]["CI_IDX"]), int.Parse(_Data["ChargeItem"][i]["CI_Value"]), double.Parse(_Data["ChargeItem"][i]["CI_Time"], CultureInfo.InvariantCulture));
 		}
 
 		// 영웅
@@ -667,7 +673,7 @@ public class NetworkMgr : SingleTon<NetworkMgr> {
 
 		// 퀘스트
 		for(int i=0; i<_Data["Quest"].Count; ++i) {
-			SingleTon<PlayerMgr>.Instance.SetQuest(int.Parse(_Data["Quest"][i]["Q_IDX"]), int.Parse(_Data["Quest"][i]["Q_LV"]), double.Parse(_Data["Quest"][i]["Q_Time"]));
+			SingleTon<PlayerMgr>.Instance.SetQuest(int.Parse(_Data["Quest"][i]["Q_IDX"]), int.Parse(_Data["Quest"][i]["Q_LV"]), double.Parse(_Data["Quest"][i]["Q_Time"], CultureInfo.InvariantCulture));
 		}
 
 		// 체크타임
@@ -688,7 +694,7 @@ public class NetworkMgr : SingleTon<NetworkMgr> {
 		// 우편함이 열려있을때
 		if(SingleTon<MailMgr>.Instance._Visible[0].activeSelf) {
 			for(int i=0; i<_Data["Mail"].Count; ++i) {
-				SingleTon<MailMgr>.Instance.SetMail(int.Parse(_Data["Mail"][i]["M_IDX"]), int.Parse(_Data["Mail"][i]["M_Info"]), double.Parse(_Data["Mail"][i]["M_Time"]), int.Parse(_Data["Mail"][i]["M_Type"]), int.Parse(_Data["Mail"][i]["M_Value"]));
+				SingleTon<MailMgr>.Instance.SetMail(int.Parse(_Data["Mail"][i]["M_IDX"]), int.Parse(_Data["Mail"][i]["M_Info"]), double.Parse(_Data["Mail"][i]["M_Time"], CultureInfo.InvariantCulture), int.Parse(_Data["Mail"][i]["M_Type"]), int.Parse(_Data["Mail"][i]["M_Value"]));
 			}
 
 			SingleTon<MailMgr>.Instance.SetScroll();

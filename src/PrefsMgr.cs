@@ -29,7 +29,7 @@ public class PrefsMgr : SingleTon<PrefsMgr>
 		SetLoginID( PlayerPrefs.GetString("LoginID", "None") );
 
 		// A stored language index outside the supported list falls back to the device language.
-		if(PlayerPrefs.HasKey("Language") == true && PlayerPrefs.GetInt("Language") < SingleTon<SystemMgr>.Instance._LanguageList.Count)
+		if(PlayerPrefs.HasKey("Language") == true && PlayerPrefs.GetInt("Language") >= 0 && PlayerPrefs.GetInt("Language") < SingleTon<SystemMgr>.Instance._LanguageList.Count)
 		{
 			SetLanguage( PlayerPrefs.GetInt("Language") );
 		}

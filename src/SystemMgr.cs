@@ -168,9 +168,9 @@ public class SystemMgr : SingleTon<SystemMgr>
 		int _Flag = _Input < 0 ? -1 : 1;
 		_Input *= _Flag;
 
-		// Exponent of the leading digit; 0 < _Input < 1 gives 0 or a negative exponent, so those
-		// values keep their plain decimal form below.
-		int _Length = (int)Math.Log10(_Input);
+		// Exponent of the leading digit; 0 < _Input < 1 counts as exponent 0, so those values keep
+		// their plain decimal form below.
+		int _Length = Math.Max(0, (int)Math.Log10(_Input));
 		double _Number = _Input / Math.Pow(10, _Length);
 
 		// Snap the exponent down to a multiple of 3 so the mantissa holds 1 to 3 integer digits,

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Globalization;
 using System.Collections.Generic;
 
 
@@ -283,9 +284,8 @@ public class TableMgr : SingleTon<TableMgr>
 
 				_Table._IDX = int.Parse(_Data[_Data_Cnt++]);
 				_Table._Max = int.Parse(_Data[_Data_Cnt++]);
-				// double.Parse uses the current culture, so the decimal separator in the file must
-				// match it.
-				_Table._Time = double.Parse(_Data[_Data_Cnt++]);
+				// The file writes decimals with a dot, whatever the device's culture.
+				_Table._Time = double.Parse(_Data[_Data_Cnt++], CultureInfo.InvariantCulture);
 
 				_ChargeItemTable.Add(_Table);
 			}
@@ -361,12 +361,12 @@ public class TableMgr : SingleTon<TableMgr>
 				_Table._Attack = int.Parse(_Data[_Data_Cnt++]);
 				_Table._Defence = int.Parse(_Data[_Data_Cnt++]);
 				_Table._HP = int.Parse(_Data[_Data_Cnt++]);
-				_Table._Range = float.Parse(_Data[_Data_Cnt++]);
+				_Table._Range = float.Parse(_Data[_Data_Cnt++], CultureInfo.InvariantCulture);
 				_Table._EXP = int.Parse(_Data[_Data_Cnt++]);
 				_Table._AttackUP = int.Parse(_Data[_Data_Cnt++]);
 				_Table._DefenceUP = int.Parse(_Data[_Data_Cnt++]);
 				_Table._HPUP = int.Parse(_Data[_Data_Cnt++]);
-				_Table._AttackTiming = float.Parse(_Data[_Data_Cnt++]);
+				_Table._AttackTiming = float.Parse(_Data[_Data_Cnt++], CultureInfo.InvariantCulture);
 				_Table._I_IDX = int.Parse(_Data[_Data_Cnt++]);
 				_Table._LV_Cost = int.Parse(_Data[_Data_Cnt++]);
 				_Table._Add_Lv_Cost = int.Parse(_Data[_Data_Cnt++]);

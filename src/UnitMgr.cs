@@ -176,7 +176,8 @@ public class UnitMgr : SingleTon<UnitMgr>
 	{
 		for(int i=0; i<3; i++)
 		{
-			for(int j=0; j<_EnemyList.Count; j++)
+			// From the end, so an enemy that dies and leaves the list does not shift the next one past the hit
+			for(int j=_EnemyList.Count-1; j>=0; j--)
 			{
 				_EnemyList[j].SetDamage(SingleTon<PlayerMgr>.Instance.GetLV() * 10, false);
 			}

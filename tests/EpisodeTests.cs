@@ -69,5 +69,12 @@ public class EpisodeTests
 
 		Play.Tap("EpisodeUIMgr/BtnHero1", "OnClick");
 		Assert.Same(Units.GetHero(1), SingleTon<CameraMgr>.Instance.GetFocus());
+
+		// A hit that kills one enemy still reaches the next one.
+		EpisodeMgr first = Episode;
+		Play.Until(() => Episode != first && Episode.GetState() == EpisodeMgr.GameState.Battle && Units.GetEnemyCnt() == 2);
+		Play.Player.SetLV(SingleTon<TableMgr>.Instance.GetEXPCnt());
+		Units.Skill();
+		Assert.Equal(0, Units.GetEnemyCnt());
 	}
 }

@@ -164,6 +164,16 @@ public class MenuTests
 		Play.Tap("PlayerInfoMgr", "Click_Submit");
 		Assert.Equal("Rookie", Play.Label("EpisodeUIMgr/Label2"));
 		Play.Until(() => Play.OnServer.Name == "Rookie");
+
+		// An answer that cannot be read does not stop the saves after it.
+		NetworkMgr network = SingleTon<NetworkMgr>.Instance;
+		string key = network._Key;
+		Play.Player.SetName("Veteran");
+		network._Key = "another key";
+		Play.Until(() => Play.Output.Exists(line => line.Contains("Exception")));
+		network._Key = key;
+		Play.Player.SetName("Champion");
+		Play.Until(() => Play.OnServer.Name == "Champion");
 	}
 
 	// Job 16: rebirth shows from episode 50; the normal reward adds 1 %, the ad's 10 %, and the player

@@ -18,6 +18,7 @@ public class RuleTests
 		Assert.Equal("0", System.GetDoubleString(0));
 		Assert.Equal("999", System.GetDoubleString(999));
 		Assert.Equal("0.5", System.GetDoubleString(0.5));
+		Assert.Equal("0.05", System.GetDoubleString(0.05));
 		Assert.Equal("45.6A", System.GetDoubleString(45600));
 		Assert.Equal("45.6A", System.GetDoubleString(45600));
 		Assert.Equal("-45.6A", System.GetDoubleString(-45600));

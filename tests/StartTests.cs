@@ -1,24 +1,42 @@
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
 public class StartTests
 {
-	// Job 1: Ready loads the config and moves to Title; Title loads prefs and tables and checks the clock.
+	// Job 1: Ready loads the config and moves to Title; Title loads prefs and tables and checks the clock,
+	// on a device whose numbers have a decimal comma.
 	[Fact]
 	public void ReadyThenTitleLoadsConfigPrefsAndTables()
 	{
-		Play.Start();
+		// The server stand-in starts first, as its start sets the invariant culture.
+		Assert.NotNull(Play.Server);
+		try
+		{
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			Play.Start();
 
-		Assert.Equal("Title", Play.Scene);
-		Assert.Equal("http://127.0.0.1:8642/", SingleTon<ConfigMgr>.Instance.GetUrl());
-		Assert.StartsWith("Copyright", Play.Label("Copyright"));
-		Assert.Equal("None", SingleTon<PrefsMgr>.Instance.GetLoginType());
-		Assert.Equal(9, SingleTon<TableMgr>.Instance.GetHeroCnt());
-		Assert.Equal("확인", SingleTon<TableMgr>.Instance.GetLanguage(null, 0));
-		// No saved login: the login popup; the server's clock agrees, so no clock popup.
-		Play.Run(1f);
-		Assert.True(Play.Shown("LoginMgr"));
-		Assert.False(Play.Shown("OneButtonMgr"));
+			Assert.Equal("Title", Play.Scene);
+			Assert.Equal("http://127.0.0.1:8642/", SingleTon<ConfigMgr>.Instance.GetUrl());
+			Assert.StartsWith("Copyright", Play.Label("Copyright"));
+			Assert.Equal("None", SingleTon<PrefsMgr>.Instance.GetLoginType());
+			Assert.Equal(9, SingleTon<TableMgr>.Instance.GetHeroCnt());
+			Assert.Equal("확인", SingleTon<TableMgr>.Instance.GetLanguage(null, 0));
+			Assert.Equal(1.8f, SingleTon<TableMgr>.Instance.GetHeroRange(0));
+			// No saved login: the login popup; the server's clock agrees, so no clock popup.
+			Play.Run(1f);
+			Assert.True(Play.Shown("LoginMgr"));
+			Assert.False(Play.Shown("OneButtonMgr"));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+		}
+
+		// A stored language below the list falls back as one above it does.
+		PlayerPrefs.SetInt("Language", -1);
+		Play.Start(false);
+		Assert.Equal(0, SingleTon<PrefsMgr>.Instance.GetLanguage());
 	}
 
 	// Job 2: each login button saves its type and id and logs in; a saved login logs in directly.
