@@ -7,7 +7,7 @@ public class EpisodeTests
 	static EpisodeMgr Episode { get { return SingleTon<EpisodeMgr>.Instance; } }
 	static UnitMgr Units { get { return SingleTon<UnitMgr>.Instance; } }
 
-	// Job 4: ready, walk, fight; kills give EXP and gems and a level-up popup; the phases run out and
+	// Ready, walk, fight; kills give EXP and gems and a level-up popup; the phases run out and
 	// the next episode starts; all heroes down restarts the episode.
 	[Fact]
 	public void EpisodeLoop()
@@ -43,7 +43,7 @@ public class EpisodeTests
 		Assert.Equal(3, Units.GetHeroCnt());
 	}
 
-	// Job 5: the skill works only in battle and is covered while cooling down; a hero button focuses
+	// The skill works only in battle and is covered while cooling down; a hero button focuses
 	// the camera on that hero.
 	[Fact]
 	public void SkillAndHeroButton()

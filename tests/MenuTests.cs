@@ -6,7 +6,7 @@ public class MenuTests
 {
 	static TableMgr Tables { get { return SingleTon<TableMgr>.Instance; } }
 
-	// Job 10: spending and the stage reached advance achievements; a full one lights the badge and
+	// Spending and the stage reached advance achievements; a full one lights the badge and
 	// is claimed once.
 	[Fact]
 	public void AchievementsProgressClaimAndBadge()
@@ -41,7 +41,7 @@ public class MenuTests
 		Play.Until(() => Play.Row("AchieveAccumulate", "AA_IDX", 2, "AA_LV") == 1 && Play.Row("AchieveDaily", "AD_IDX", 1, "AD_LV") == 1);
 	}
 
-	// Job 11: the ranking lists the players by stage reached, with the caller's rank.
+	// The ranking lists the players by stage reached, with the caller's rank.
 	[Fact]
 	public void RankingListsPlayersAndMyRank()
 	{
@@ -57,7 +57,7 @@ public class MenuTests
 		Assert.Equal(string.Format(Tables.GetLanguage(null, 217), 1), Play.Label("RankingMgr/Visible/Label1"));
 	}
 
-	// Job 12: mail is listed, received once, not listed once expired, and lights the badge.
+	// Mail is listed, received once, not listed once expired, and lights the badge.
 	[Fact]
 	public void MailReceiveOnceExpiryAndBadge()
 	{
@@ -84,7 +84,7 @@ public class MenuTests
 		Assert.Null(Scenes.Find("MailMgr/Scroll/Grid/0"));
 	}
 
-	// Job 13: a valid coupon sends its mails; a used or an unknown one sends none; an empty field does
+	// A valid coupon sends its mails; a used or an unknown one sends none; an empty field does
 	// nothing.
 	[Fact]
 	public void CouponSendsMailsOnce()
@@ -109,7 +109,7 @@ public class MenuTests
 		Assert.Equal("1A", Play.Label("MailMgr/Scroll/Grid/1/Label1"));
 	}
 
-	// Job 14: language, sliders, copying the account, logout and deleting the account.
+	// Language, sliders, copying the account, logout and deleting the account.
 	[Fact]
 	public void Options()
 	{
@@ -148,7 +148,7 @@ public class MenuTests
 		Assert.Equal("None", PlayerPrefs.GetString("LoginType"));
 	}
 
-	// Job 15: the nickname changes; an empty field keeps it.
+	// The nickname changes; an empty field keeps it.
 	[Fact]
 	public void PlayerInfoNickname()
 	{
@@ -176,7 +176,7 @@ public class MenuTests
 		Play.Until(() => Play.OnServer.Name == "Champion");
 	}
 
-	// Job 16: rebirth shows from episode 50; the normal reward adds 1 %, the ad's 10 %, and the player
+	// Rebirth shows from episode 50; the normal reward adds 1 %, the ad's 10 %, and the player
 	// starts over.
 	[Fact]
 	public void RebirthFromEpisode50()
@@ -202,7 +202,7 @@ public class MenuTests
 		Assert.Equal(51 + 151 + 15, Play.OnServer.P["P_Rebirth"]);
 	}
 
-	// Job 17: the back key closes the top popup; with none, the quit prompt.
+	// The back key closes the top popup; with none, the quit prompt.
 	[Fact]
 	public void BackKey()
 	{

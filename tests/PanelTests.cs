@@ -4,7 +4,7 @@ using Xunit;
 // The three tabs of the main panel.
 public class PanelTests
 {
-	// Job 6: a quest is bought and upgraded with gems; the next quest waits for its stage; each
+	// A quest is bought and upgraded with gems; the next quest waits for its stage; each
 	// period pays gems.
 	[Fact]
 	public void QuestsBuyUpgradeGateAndPay()
@@ -34,7 +34,7 @@ public class PanelTests
 		Play.Until(() => Play.Row("Quest", "Q_IDX", 0, "Q_LV") == 2 && Play.Row("Item", "I_IDX", 1, "I_Value") == 7);
 	}
 
-	// Job 7: +1 and +10 hero levels at their prices; a hero unlocks with 30 shards, not 29, and takes
+	// +1 and +10 hero levels at their prices; a hero unlocks with 30 shards, not 29, and takes
 	// the empty slot.
 	[Fact]
 	public void HeroLevelsUnlockAndSlot()
@@ -67,7 +67,7 @@ public class PanelTests
 		Play.Until(() => Play.Row("Hero", "H_IDX", 3, "H_Slot") == 4 && Play.Row("Hero", "H_IDX", 0, "H_LV") == 12);
 	}
 
-	// Job 8: normal and premium attributes rise with their currency, and stop at the max and without
+	// Normal and premium attributes rise with their currency, and stop at the max and without
 	// enough currency.
 	[Fact]
 	public void AttributesStopAtMaxAndWithoutCurrency()

@@ -5,7 +5,7 @@ using System.Text;
 using UnityEngine;
 using Xunit;
 
-// The rules the jobs rest on.
+// Rules the game's screens rest on.
 public class RuleTests
 {
 	static SystemMgr System { get { return SingleTon<SystemMgr>.Instance; } }

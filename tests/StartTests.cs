@@ -4,7 +4,7 @@ using Xunit;
 
 public class StartTests
 {
-	// Job 1: Ready loads the config and moves to Title; Title loads prefs and tables and checks the clock,
+	// Ready loads the config and moves to Title; Title loads prefs and tables and checks the clock,
 	// on a device whose numbers have a decimal comma.
 	[Fact]
 	public void ReadyThenTitleLoadsConfigPrefsAndTables()
@@ -39,7 +39,7 @@ public class StartTests
 		Assert.Equal(0, SingleTon<PrefsMgr>.Instance.GetLanguage());
 	}
 
-	// Job 2: each login button saves its type and id and logs in; a saved login logs in directly.
+	// Each login button saves its type and id and logs in; a saved login logs in directly.
 	[Theory]
 	[InlineData("Click_Guest", "Guest")]
 	[InlineData("Click_Google", "Google")]
@@ -67,7 +67,7 @@ public class StartTests
 		Assert.Equal(idx, Play.Player.GetIDX());
 	}
 
-	// Job 3: the prologue, then the starter gacha of the three heroes, then the first episode; the
+	// The prologue, then the starter gacha of the three heroes, then the first episode; the
 	// prologue is seen once.
 	[Fact]
 	public void PrologueThenStarterGachaThenFirstEpisode()
@@ -92,7 +92,7 @@ public class StartTests
 		Assert.False(Play.Shown("PrologueMgr"));
 	}
 
-	// Job 18: an outdated version, maintenance, a blocked player, a second device and a wrong clock.
+	// An outdated version, maintenance, a blocked player, a second device and a wrong clock.
 	[Fact]
 	public void ServerChecks()
 	{

@@ -13,7 +13,7 @@ public class StoreTests
 		Play.Tap("TwoButtonMgr", "Click_Accept");
 	}
 
-	// Job 9: a currency row after the confirm popup, and not without the currency; the ad row; a money
+	// A currency row after the confirm popup, and not without the currency; the ad row; a money
 	// row grants nothing (unpaid), nor does a purchase whose signature does not verify.
 	[Fact]
 	public void CurrencyAdAndMoneyRows()
@@ -48,7 +48,7 @@ public class StoreTests
 		Play.Until(() => Play.Row("Item", "I_IDX", 0, "I_Value") == 1000 && Play.Row("Item", "I_IDX", 1, "I_Value") == 5);
 	}
 
-	// Job 9: the gacha row draws on the server; the speed row sets the speed; a purchase limit and the
+	// The gacha row draws on the server; the speed row sets the speed; a purchase limit and the
 	// ad's charges cover their rows.
 	[Fact]
 	public void GachaSpeedLimitAndCharges()
