@@ -241,11 +241,11 @@ public class DynamicScroll : MonoBehaviour
 			{
 				_ItemList.Last.Value.SetBinding(0);
 
-				int num = _ItemList.First.Value.GetNum() - 1;
-				if(_Loop == true && num < 0)
-					num = _ItemCnt - 1;
+				int _Num = _ItemList.First.Value.GetNum() - 1;
+				if(_Loop == true && _Num < 0)
+					_Num = _ItemCnt - 1;
 
-				_ItemList.Last.Value.SetName(num);
+				_ItemList.Last.Value.SetName(_Num);
 
 				_ItemList.AddFirst(_ItemList.Last.Value);
 				_ItemList.RemoveLast();
@@ -290,11 +290,11 @@ public class DynamicScroll : MonoBehaviour
 			{
 				_ItemList.First.Value.SetBinding(_ItemList.Count - 1);
 
-				int num = _ItemList.Last.Value.GetNum() + 1;
-				if(_Loop == true && num >= _ItemCnt)
-					num = 0;
+				int _Num = _ItemList.Last.Value.GetNum() + 1;
+				if(_Loop == true && _Num >= _ItemCnt)
+					_Num = 0;
 
-				_ItemList.First.Value.SetName(num);
+				_ItemList.First.Value.SetName(_Num);
 
 				_ItemList.AddLast(_ItemList.First.Value);
 				_ItemList.RemoveFirst();

@@ -19,7 +19,7 @@ public class ResourceMgr : SingleTon<ResourceMgr>
 			_Prefab.Add(_key, Resources.Load(_Location) as GameObject);
 		}
 		// Returns a new instance each call. Only the loaded asset is cached.
-		return (GameObject)GameObject.Instantiate(_Prefab[_key]);
+		return GameObject.Instantiate(_Prefab[_key]);
 	}
 
 	public Texture2D GetTexture(string _Type, int _Num)

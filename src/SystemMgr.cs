@@ -22,7 +22,6 @@ public class SystemMgr : SingleTon<SystemMgr>
 	// [ Private ]
 	private double _DoubleInput = 0.0d;
 	private string _DoubleString = string.Empty;
-	private decimal _DecimalTemp = 0;
 	private bool _Movable = true;
 
 	// [ System ]

@@ -34,7 +34,7 @@ namespace Com.Google.Android.Gms.Common.Api
     /// The constraint ensures every result passed to onResult exposes getStatus.
     /// </summary>
     public interface ResultCallback<R> where R : Result {
-        void onResult(R arg_Result_1);
+        void onResult(R result);
     }
 }
 namespace Com.Google.Android.Gms.Games.Stats
@@ -46,6 +46,6 @@ namespace Com.Google.Android.Gms.Games.Stats
         PlayerStats getPlayerStats();
     }
     public interface Stats {
-        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient arg_GoogleApiClient_1, bool arg_bool_2);
+        Com.Google.Android.Gms.Common.Api.PendingResult<Stats_LoadPlayerStatsResultObject> loadPlayerStats(Com.Google.Android.Gms.Common.Api.GoogleApiClient apiClient, bool forceReload);
     }
 }
